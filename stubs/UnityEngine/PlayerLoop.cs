@@ -56,6 +56,7 @@ namespace UnityEngine
             if (sSceneRequested)
             {
                 LoadScene();
+                DestroyDue();
             }
             float frame = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
             Time.realtimeSinceStartup += frame;
@@ -77,12 +78,17 @@ namespace UnityEngine
             RunInvokes();
             sCoroutines.Where(c => c.mResumeTime <= Time.time && c.mFrame < Time.frameCount).ToList().ForEach(Resume);
 
+            DestroyDue();
+            Input.EndFrame();
+        }
+
+        static void DestroyDue()
+        {
             foreach (var pending in sDestroys.Where(d => d.Value <= Time.time).ToList())
             {
                 sDestroys.Remove(pending);
                 pending.Key.DestroyNow();
             }
-            Input.EndFrame();
         }
 
         public static void RequestScene()
