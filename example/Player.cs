@@ -131,8 +131,8 @@ public static class Player
         if (agent)
         {
             AgentController controller = agent.GetComponent<AgentController>();
-            screen.AppendFormat("Player at {0}, facing {1}{2}\n", Position(agent), agent.GetComponent<SpriteRenderer>().flipX ? "left" : "right",
-                controller.IsDead ? ", dead" : "");
+            screen.AppendFormat("Player at {0}, facing {1}{2}{3}\n", Position(agent), agent.GetComponent<SpriteRenderer>().flipX ? "left" : "right",
+                controller.ForceEffect.activeSelf ? ", force effect on" : "", controller.IsDead ? ", dead" : "");
         }
         foreach (Giotin blade in Object.FindObjectsOfType<Giotin>())
         {
@@ -171,7 +171,8 @@ public static class Player
 
         foreach (Text text in Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text) && t.color.a > 0.05f))
         {
-            screen.AppendFormat("  {0}: {1}{2}\n", text.name, Flat(text.text), text.color == Color.white ? "" : " [" + text.color + "]");
+            screen.AppendFormat("  {0}: {1}{2}{3}\n", text.name, Flat(text.text), text.fontSize == 14 ? "" : " (size " + text.fontSize + ")",
+                text.color == Color.white ? "" : " [" + text.color + "]");
         }
         foreach (TextMesh mesh in Object.FindObjectsOfType<TextMesh>())
         {

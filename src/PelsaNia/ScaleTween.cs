@@ -67,7 +67,6 @@ namespace PelsaNia
                 {
                     mScale = Max;
                     mIncrease = false;
-                    mRun = Loop;
                 }
                 else if (mScale < Min)
                 {

@@ -92,6 +92,10 @@ namespace GooglePlayGames
 
         public void ShowLeaderboardUI()
         {
+            if (mBoards.Count == 0)
+            {
+                Debug.Log("Play Games leaderboards: no scores yet");
+            }
             foreach (var board in mBoards)
             {
                 Debug.Log("Play Games leaderboard " + board.Key + ": " + string.Join(", ", TopRows(board.Key, 25).Select(s => mPlayerNames[s.userID] + " " + s.value)));
