@@ -16,6 +16,7 @@ public static class Player
 {
     public static void Launch()
     {
+        PlayerLoop.HasQuit = false;
         PlayerLoop.SceneBuilder = Scene0.Build;
         SceneManager.LoadScene(0);
         PlayerLoop.RunFrame();
@@ -145,34 +146,21 @@ public static class Player
             screen.AppendFormat("Camera at {0}, sky {1}, clouds at y {2:0.00}, lightning {3}\n", Position(GameObject.FindGameObjectWithTag("MainCamera")),
                 weather.GetComponent<Camera>().backgroundColor, weather.Clouds.localPosition.y, weather.Lightning.activeSelf ? "on" : "off");
         }
-        GameObject[] floors = Object.FindObjectsOfType<BoxCollider2D>().Select(c => c.gameObject).Where(g => g.name.StartsWith("Floor_")).ToArray();
-        int obstacles = Object.FindObjectsOfType<Transform>().Count(t => t.tag == "Box" || t.GetComponent<Crystal>() != null);
-        if (floors.Length > 0 && agent)
+        float floorY;
+        float gapFrom;
+        float gapTo;
+        if (agent && FloorBelow(agent.transform.position.y, out floorY, out gapFrom, out gapTo))
         {
-            float below = floors.Select(f => f.transform.position.y).Where(y => y < agent.transform.position.y).DefaultIfEmpty(float.NaN).Max();
-            float from = -19 * Scene0.Tile;
-            float to = 19 * Scene0.Tile;
-            foreach (BoxCollider2D piece in floors.Where(f => f.transform.position.y == below).Select(f => f.GetComponent<BoxCollider2D>()))
-            {
-                float left = piece.transform.position.x - piece.size.x / 2f;
-                if (left <= from + 0.01f)
-                {
-                    from = left + piece.size.x;
-                }
-                else
-                {
-                    to = left;
-                }
-            }
-            string gap = string.Format(CultureInfo.InvariantCulture, "{0:0.00} .. {1:0.00}", from, to);
-            screen.AppendFormat(CultureInfo.InvariantCulture, "Tower: floor below at y {0:0.00} with its gap at x {1}; lowest floor at y {2:0.00}; {3} boxes and crystals shown\n",
-                below, gap, floors.Min(f => f.transform.position.y), obstacles);
+            int obstacles = Object.FindObjectsOfType<Transform>().Count(t => t.tag == "Box" || t.GetComponent<Crystal>() != null);
+            screen.AppendFormat(CultureInfo.InvariantCulture, "Tower: floor below at y {0:0.00} with its gap at x {1:0.00} .. {2:0.00}; {3} boxes and crystals shown\n",
+                floorY, gapFrom, gapTo, obstacles);
         }
 
-        foreach (Text text in Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text) && t.color.a > 0.05f))
+        var texts = Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text) && t.color.a > 0.05f);
+        foreach (var row in texts.GroupBy(t => t.transform.parent))
         {
-            screen.AppendFormat("  {0}: {1}{2}{3}\n", text.name, Flat(text.text), text.fontSize == 14 ? "" : " (size " + text.fontSize + ")",
-                text.color == Color.white ? "" : " [" + text.color + "]");
+            screen.AppendFormat("  {0}: {1}\n", row.Count() > 1 ? row.Key.name : row.First().name, string.Join(" | ", row.Select(text =>
+                Flat(text.text) + (text.fontSize == 14 ? "" : " (size " + text.fontSize + ")") + (text.color == Color.white ? "" : " [" + text.color + "]"))));
         }
         foreach (TextMesh mesh in Object.FindObjectsOfType<TextMesh>())
         {
@@ -197,6 +185,31 @@ public static class Player
             AudioSource.Heard.Clear();
         }
         return screen.ToString();
+    }
+
+    /// <summary>
+    /// The nearest floor below the height and where its gap is.
+    /// </summary>
+    public static bool FloorBelow(float height, out float floorY, out float gapFrom, out float gapTo)
+    {
+        BoxCollider2D[] floors = Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.name.StartsWith("Floor_") && c.transform.position.y < height).ToArray();
+        float top = floors.Select(f => f.transform.position.y).DefaultIfEmpty(float.NaN).Max();
+        floorY = top;
+        gapFrom = -19 * Scene0.Tile;
+        gapTo = 19 * Scene0.Tile;
+        foreach (BoxCollider2D piece in floors.Where(f => f.transform.position.y == top))
+        {
+            float left = piece.transform.position.x - piece.size.x / 2f;
+            if (left <= gapFrom + 0.01f)
+            {
+                gapFrom = left + piece.size.x;
+            }
+            else
+            {
+                gapTo = left;
+            }
+        }
+        return floors.Length > 0;
     }
 
     static string Position(GameObject obj)

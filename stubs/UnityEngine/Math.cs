@@ -153,7 +153,12 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random sRandom = new System.Random();
+        static System.Random sRandom = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            sRandom = new System.Random(seed);
+        }
 
         /// <summary>
         /// Between min and max, both included.

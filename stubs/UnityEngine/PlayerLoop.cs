@@ -39,7 +39,7 @@ namespace UnityEngine
         /// <summary>
         /// Set by Application.Quit; the program's loop ends on it.
         /// </summary>
-        public static bool HasQuit { get; internal set; }
+        public static bool HasQuit { get; set; }
 
         public static void Run(float seconds)
         {

@@ -50,8 +50,9 @@ namespace GooglePlayGames
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             bool done = mUser.authenticated;
-            if (done && progress >= 100.0 && !mUnlocked.Contains(achievementID))
+            if (done && progress >= 100.0)
             {
+                mUnlocked.Remove(achievementID);
                 mUnlocked.Add(achievementID);
                 Debug.Log("Play Games: achievement unlocked " + achievementID);
             }
