@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using PelsaNia;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,18 @@ static class Play
             kept.DestroyPermanent();
         }
         Player.Launch();
+    }
+
+    /// <summary>
+    /// Forgets the ads state and the Play Games sign-in, as a new run of the program starts.
+    /// </summary>
+    public static void NewProcess()
+    {
+        foreach (var field in typeof(MelteDex.AdManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+        {
+            field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        }
+        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
     }
 
     public static void Do(params string[] commands)

@@ -8,6 +8,7 @@ public class RoundTests
     [Fact]
     public void LaunchShowsSavedHighScoreAndTrackSignsInAndRequestsAds()
     {
+        Play.NewProcess();
         Play.Launch(() =>
         {
             SettingsMan.SaveHiScore(42.5f);
