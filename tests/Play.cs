@@ -41,6 +41,7 @@ static class Play
         {
             kept.DestroyPermanent();
         }
+        PlayerLoop.RunFrame();
         Player.Launch();
     }
 
