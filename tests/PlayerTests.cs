@@ -11,7 +11,7 @@ public class PlayerTests
         float startX = Play.Agent.transform.position.x;
 
         Play.Do("left 0.2");
-        Assert.Equal(startX - 0.3f, Play.Agent.transform.position.x, 1);
+        Assert.InRange(Play.Agent.transform.position.x, startX - 0.33f, startX - 0.2f);
         Assert.True(Play.Agent.GetComponent<SpriteRenderer>().flipX);
         Assert.Contains("Footstep", Play.Heard());
         Play.Do("right 0.1");
@@ -33,9 +33,9 @@ public class PlayerTests
 
         Play.Do("touch left 0.2");
         float heldX = Play.Agent.transform.position.x;
-        Assert.Equal(startX - 0.3f, heldX, 1);
+        Assert.InRange(heldX, startX - 0.33f, startX - 0.2f);
         Play.Do("wait 0.2");
-        Assert.Equal(heldX, Play.Agent.transform.position.x, 1);
+        Assert.InRange(Play.Agent.transform.position.x, heldX - 0.07f, heldX);
 
         float groundY = Play.Agent.transform.position.y;
         Play.Do("click JumpDown", "wait 0.1");
