@@ -78,6 +78,12 @@ public class RoundTests
         Assert.Contains("Analytics: gameStats PlayCount=", log);
         Assert.Contains("HIGH SCORE\n" + (score / 10f).ToString("0.0"), Play.Gui.HiScoreText.text);
 
+        AchievementManager.Instance.ReportScore(160.05f);
+        string tiers = Play.Log.ToString().Substring(log.Length);
+        Assert.Contains("score 1600 reported", tiers);
+        Assert.Equal(4, tiers.Split("achievement unlocked").Length - 1);
+        Assert.DoesNotContain("FLASH", tiers);
+
         Play.Do("wait 2");
         Assert.Contains("AdMob: banner", Play.Log.ToString().Substring(log.Length));
         Assert.False(Play.Gui.TapToRestartButton.activeSelf);
