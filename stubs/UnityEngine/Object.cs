@@ -133,11 +133,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -154,11 +149,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (Transform)mComponents[0]; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -223,11 +213,6 @@ namespace UnityEngine
             {
                 wereOn.ForEach(b => PlayerLoop.Call(b, "OnDisable"));
             }
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
@@ -365,11 +350,6 @@ namespace UnityEngine
         public Component[] GetComponents(Type type)
         {
             return mGameObject.GetComponents(type);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            mGameObject.SendMessage(methodName, value, options);
         }
     }
 

@@ -86,7 +86,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
         public Vector2 relativeVelocity;
     }
 
@@ -186,7 +185,7 @@ namespace UnityEngine
             }
             else
             {
-                Collision2D collision = new Collision2D { gameObject = other.gameObject, collider = other, relativeVelocity = relative };
+                Collision2D collision = new Collision2D { gameObject = other.gameObject, relativeVelocity = relative };
                 self.gameObject.SendMessage("OnCollisionEnter2D", collision, SendMessageOptions.DontRequireReceiver);
             }
         }

@@ -21,7 +21,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return mParent; }
-            set { SetParent(value, true); }
         }
 
         public int childCount
@@ -42,11 +41,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return mChildren[index];
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays)

@@ -3,40 +3,28 @@
 namespace GoogleMobileAds.Api
 {
     using System;
-    using System.Collections.Generic;
     using UnityEngine;
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
+    /// <summary>
+    /// Test devices get test ads; every device here is one.
+    /// </summary>
     public class AdRequest
     {
-        public List<string> TestDevices { get; private set; }
-
         public class Builder
         {
-            readonly List<string> mTestDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                mTestDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest { TestDevices = new List<string>(mTestDevices) };
+                return new AdRequest();
             }
         }
     }

@@ -111,7 +111,7 @@ namespace GooglePlayGames
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
             LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
         {
-            callback(new LeaderboardScoreData(leaderboardId, mUser.authenticated, TopRows(leaderboardId, rowCount)));
+            callback(new LeaderboardScoreData(mUser.authenticated, TopRows(leaderboardId, rowCount)));
         }
 
         IScore[] TopRows(string board, int rowCount)
@@ -171,14 +171,12 @@ namespace GooglePlayGames.BasicApi
 
     public class LeaderboardScoreData
     {
-        public LeaderboardScoreData(string id, bool valid, IScore[] scores)
+        public LeaderboardScoreData(bool valid, IScore[] scores)
         {
-            Id = id;
             Valid = valid;
             Scores = scores;
         }
 
-        public string Id { get; private set; }
         public bool Valid { get; private set; }
         public IScore[] Scores { get; private set; }
     }

@@ -1,5 +1,6 @@
-// Stand-in for Unity's UI (UnityEngine.UI), its events (UnityEngine.Events) and pointer handlers
-// (UnityEngine.EventSystems): the widgets keep their state; nothing is drawn.
+// Stand-in for Unity's UI (UnityEngine.UI), its events (UnityEngine.Events), pointer handlers
+// (UnityEngine.EventSystems) and scene loading (UnityEngine.SceneManagement): the widgets keep their
+// state; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,7 +75,7 @@ namespace UnityEngine.Events
         readonly List<Action> mListeners = new List<Action>();
 
         public void AddListener(Action call) { mListeners.Add(call); }
-        public void Invoke() { mListeners.ToArray().ToList().ForEach(l => l()); }
+        public void Invoke() { mListeners.ToList().ForEach(l => l()); }
     }
 
     public class UnityEvent<T>
@@ -82,7 +83,7 @@ namespace UnityEngine.Events
         readonly List<Action<T>> mListeners = new List<Action<T>>();
 
         public void AddListener(Action<T> call) { mListeners.Add(call); }
-        public void Invoke(T value) { mListeners.ToArray().ToList().ForEach(l => l(value)); }
+        public void Invoke(T value) { mListeners.ToList().ForEach(l => l(value)); }
     }
 }
 
