@@ -157,9 +157,10 @@ public static class Player
         }
 
         var texts = Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text) && t.color.a > 0.05f);
-        foreach (var row in texts.GroupBy(t => t.transform.parent))
+        // The cells of a copied row, such as the scoreboard's, show as one line.
+        foreach (var row in texts.GroupBy(t => t.transform.parent.name.EndsWith("(Clone)") ? (Object)t.transform.parent : t))
         {
-            screen.AppendFormat("  {0}: {1}\n", row.Count() > 1 ? row.Key.name : row.First().name, string.Join(" | ", row.Select(text =>
+            screen.AppendFormat("  {0}: {1}\n", row.Key.name, string.Join(" | ", row.Select(text =>
                 Flat(text.text) + (text.fontSize == 14 ? "" : " (size " + text.fontSize + ")") + (text.color == Color.white ? "" : " [" + text.color + "]"))));
         }
         foreach (TextMesh mesh in Object.FindObjectsOfType<TextMesh>())
