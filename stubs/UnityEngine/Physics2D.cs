@@ -137,9 +137,9 @@ namespace UnityEngine
                 body.velocity += (body.mForce / body.mass + new Vector2(0f, Gravity * body.gravityScale)) * step;
                 body.mForce = new Vector2(0f, 0f);
                 Collider2D own = body.GetComponent<Collider2D>();
-                bool solid = own != null && own.enabled && !own.isTrigger;
-                Move(body, own, solid ? walls : new Collider2D[0], true, step);
-                Move(body, own, solid ? walls : new Collider2D[0], false, step);
+                Collider2D[] blocking = own != null && own.enabled && !own.isTrigger ? walls : new Collider2D[0];
+                Move(body, own, blocking, true, step);
+                Move(body, own, blocking, false, step);
             }
 
             HashSet<long> contacts = new HashSet<long>();
