@@ -264,6 +264,8 @@ public static class Scene0
         gui.PlayNextTrackWarning.Speed = 2f;
         gui.PlayNextTrackWarning.AutoStart = false;
         gui.PlayNextTrackWarning.Loop = false;
+        gui.PlayNextTrackWarning.StartValue = 1f;
+        gui.PlayNextTrackWarning.Increase = false;
 
         gui.DiamondReminder = Panel("CrystalReminder", guiObj, false);
         Label("CrystalReminderText", gui.DiamondReminder, "Collect 5 crystals to freeze the blade!");

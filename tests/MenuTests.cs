@@ -45,10 +45,10 @@ public class MenuTests
         Play.Launch(() => SettingsMan.SaveHiScore(149.9f));
         AudioSource music = GameObject.FindGameObjectWithTag("MusicMan").GetComponent<AudioSource>();
         UnityEngine.UI.Graphic warning = Play.Gui.PlayNextTrackWarning.GuiObj;
-        Play.Do("click ChangeMusic", "wait 0.4");
+        Play.Do("click ChangeMusic");
         Assert.Equal("Track 1", music.clip.name);
-        Assert.True(warning.color.a > 0.5f);
-        Play.Do("wait 1.5");
+        Assert.True(warning.color.a > 0.9f);
+        Play.Do("wait 1");
         Assert.Equal(0f, warning.color.a);
 
         Play.Launch(() =>

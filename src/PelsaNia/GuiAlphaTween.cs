@@ -3,8 +3,8 @@ using UnityEngine;
 namespace PelsaNia
 {
     /// <summary>
-    /// Moves the alpha of GuiObj back and forth between Min and Max; with Loop off it turns at Max
-    /// and stops once back at Min.
+    /// Moves the alpha of GuiObj back and forth between Min and Max; with Loop off it stops at the
+    /// first bound reached.
     /// </summary>
     public class GuiAlphaTween : MonoBehaviour
     {
@@ -50,12 +50,13 @@ namespace PelsaNia
                 {
                     mAlpha = Max;
                     mIncrease = false;
+                    // The bound value is still written on this frame before the tween stops.
+                    mRun = Loop;
                 }
                 else if (mAlpha < Min)
                 {
                     mAlpha = Min;
                     mIncrease = true;
-                    // The bound value is still written on this frame before the tween stops.
                     mRun = Loop;
                 }
 

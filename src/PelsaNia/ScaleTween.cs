@@ -67,6 +67,7 @@ namespace PelsaNia
                 {
                     mScale = Max;
                     mIncrease = false;
+                    mRun = Loop;
                 }
                 else if (mScale < Min)
                 {
