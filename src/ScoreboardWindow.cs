@@ -10,6 +10,12 @@ public class ScoreboardWindow : MonoBehaviour
 
     public void Open(List<ScoreNameData> leaderBoardList, int index)
     {
+        // Rows from an earlier opening are removed, so they don't stack under the new ones.
+        for (int i = Content.childCount - 1; i >= 0; i--)
+        {
+            Destroy(Content.GetChild(i).gameObject);
+        }
+
         float rowHeight = 22;
         // Height covers the entries plus three extra rows, one of them for the header and one for
         // the closing line. For example, 10 entries give 13 × 22 = 286; an empty list still gives

@@ -117,6 +117,10 @@ public class RoundTests
 
         Play.Do("close");
         Assert.False(Play.Gui.ScoreWindow.gameObject.activeSelf);
+
+        Play.Gui.ShowInGameLeaderBoard();
+        Play.Frames(1);
+        Assert.Equal(AchievementManager.Instance.GetHiScores().Count + 2, rows.childCount);
     }
 
     [Fact]
