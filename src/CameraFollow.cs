@@ -13,6 +13,7 @@ public class CameraFollow : MonoBehaviour
     public float FollowShiftY = -0.5f;
 
     private Vector3 mOriginPosition;
+    private Vector3 mShakeOrigin;
     private bool mEnableShake;
     private float mDecay;
     private float mIntensity;
@@ -41,7 +42,11 @@ public class CameraFollow : MonoBehaviour
 
     public void Shake()
     {
-        // Calling Shake again during a shake restarts it at full intensity.
+        // Calling Shake again during a shake restarts it at full intensity, around the same place.
+        if (!mEnableShake)
+        {
+            mShakeOrigin = transform.position;
+        }
         mIntensity = Intensity;
         mDecay = Decay;
         mEnableShake = true;
@@ -51,7 +56,7 @@ public class CameraFollow : MonoBehaviour
     {
         if (mIntensity > 0)
         {
-            transform.position = transform.position + Random.insideUnitSphere * mIntensity;
+            transform.position = mShakeOrigin + Random.insideUnitSphere * mIntensity;
             // With Intensity 0.5 and Decay 1, the shake lasts about half a second.
             mIntensity -= mDecay * Time.deltaTime;
         }
