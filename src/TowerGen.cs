@@ -185,10 +185,10 @@ public class TowerGen : MonoBehaviour
                 // Pieces are centered on their pivot, so the offset is half their width; for 10
                 // tiles that is 0.64.
                 Instantiate(mFloorMap[leftSize], mCurrentFloor + new Vector3(mHalfTileWidth * leftSize, 0, 0), Quaternion.identity);
-                // Moves the anchor past the left piece and the gap, to where the right piece
-                // starts.
-                prevFloorPos += new Vector3(mTileWidth * (leftSize + holeSize), 0, 0);
             }
+
+            // Moves the anchor past the left piece and the gap, to where the right piece starts.
+            prevFloorPos += new Vector3(mTileWidth * (leftSize + holeSize), 0, 0);
 
             //create second half floor
             if (rightSize > 0)
