@@ -58,7 +58,7 @@ namespace MelteDex
 
         public static void Request()
         {
-            if (mAdmobInterstitial == null || mAdmobShown)
+            if (mAdmobInterstitial == null || mAdmobShown || !mAdmobInterstitial.IsLoaded())
             {
                 RequestAdmobInterstitial();
                 mAdmobShown = false;
