@@ -53,10 +53,10 @@ public class TowerGen : MonoBehaviour
         {
             // Prefab names must look like "name_N", where N is the piece's tile count; a
             // non-numeric N throws, and a repeated N throws on Add.
-            int holeSize = System.Convert.ToInt32(floor.name.Split('_')[1]);
+            int pieceSize = System.Convert.ToInt32(floor.name.Split('_')[1]);
             // A prefab must exist for every piece length that can occur, or the later lookup
             // throws.
-            mFloorMap.Add(holeSize, floor);
+            mFloorMap.Add(pieceSize, floor);
         }
 
         // World width of one tile; a 38-tile floor spans 4.864 units.
@@ -177,7 +177,7 @@ public class TowerGen : MonoBehaviour
             //create both side walls
             Instantiate(SideWall, mCurrentFloor + new Vector3(-mHalfTileWidth, 3.5f * mTileWidth, 0), Quaternion.identity);
             // The walls sit half a tile outside tile 0 and tile 37.
-            Instantiate(SideWall, mCurrentFloor + new Vector3(38 * mTileWidth + mHalfTileWidth, 3.5f * mTileWidth, 0), Quaternion.identity);
+            Instantiate(SideWall, mCurrentFloor + new Vector3(FloorSize * mTileWidth + mHalfTileWidth, 3.5f * mTileWidth, 0), Quaternion.identity);
 
             //create first half floor
             if (leftSize > 0)
@@ -198,7 +198,7 @@ public class TowerGen : MonoBehaviour
 
             //create and set trap position
             Vector3 trapPos = new Vector3(rand_trap_pos, mCurrentFloor.y, 0);
-            mCreatedObstacles.Add(Instantiate(Obstacles[rand_trap], trapPos, Quaternion.identity) as GameObject);
+            mCreatedObstacles.Add(Instantiate(Obstacles[rand_trap], trapPos, Quaternion.identity));
 
             // Floors are 1.02 units apart.
             mCurrentFloor += (Vector3.down * 1.02f);
