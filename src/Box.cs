@@ -58,8 +58,7 @@ public class Box : MonoBehaviour
                 else if (col.relativeVelocity.sqrMagnitude > 8f)
                 {
                     // Pitch ends up between 0.5 and 2.5, so repeated hits don't sound identical.
-                    float pitch = Random.Range(0f, 2f);
-                    mAudio.pitch = 0.5f + pitch;
+                    mAudio.pitch = 0.5f + Random.Range(0f, 2f);
                     mAudio.PlayOneShot(BoxSfx);
                 }
             }
@@ -67,8 +66,7 @@ public class Box : MonoBehaviour
             {
                 if (col.relativeVelocity.sqrMagnitude > 8f)
                 {
-                    float pitch = Random.Range(0f, 2f);
-                    mAudio.pitch = 0.5f + pitch;
+                    mAudio.pitch = 0.5f + Random.Range(0f, 2f);
                     mAudio.PlayOneShot(BoxSfx);
 
                     if (mParticle != null)
@@ -94,8 +92,7 @@ public class Box : MonoBehaviour
             }
             else
             {
-                float pitch = Random.Range(0f, 2f);
-                mAudio.pitch = 0.5f + pitch;
+                mAudio.pitch = 0.5f + Random.Range(0f, 2f);
                 mAudio.PlayOneShot(BoxSfx);
 
                 if (mParticle != null)
@@ -117,8 +114,7 @@ public class Box : MonoBehaviour
     void DestroyExplosiveBox()
     {
         // Explosions use a narrower pitch range, 0.5 to 1.5, than ordinary hits.
-        float pitch = Random.Range(0f, 1f);
-        mAudio.pitch = 0.5f + pitch;
+        mAudio.pitch = 0.5f + Random.Range(0f, 1f);
         mAudio.PlayOneShot(ExplosionSfx, 1.5f);
         Explode();
         

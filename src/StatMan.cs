@@ -27,8 +27,6 @@ public class StatMan
 			Analytics.SetUserId (Social.localUser.id);
 		}
 
-		string evt = "gameStats";
-		
 		var parameters = new Dictionary<string, object>();
 
 		// The trailing spaces are part of the parameter names as sent, so changing the padding
@@ -42,7 +40,7 @@ public class StatMan
 		parameters.Add ("ChangeMusic      ", ChangeMusic);
 		
 		// Counters are not cleared afterwards, so each event carries running totals.
-		Analytics.CustomEvent (evt, parameters);
+		Analytics.CustomEvent ("gameStats", parameters);
 	}
 
 }

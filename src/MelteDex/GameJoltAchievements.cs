@@ -175,8 +175,7 @@ namespace MelteDex
             {
                 for (int i = 0; i < mScores.Length; i++)
                 {
-                    ScoreNameData data = new ScoreNameData(mScores[i].PlayerName, mScores[i].Value);
-                    hiScores.Add(data);
+                    hiScores.Add(new ScoreNameData(mScores[i].PlayerName, mScores[i].Value));
                 }
             }
 

@@ -246,8 +246,7 @@ namespace MelteDex
 
                             if (user != null)
                             {
-                                ScoreNameData data2 = new ScoreNameData(user.userName, score.value);
-                                mLeaderBoardList.Add(data2);
+                                mLeaderBoardList.Add(new ScoreNameData(user.userName, score.value));
                             }
                         }
                     }
