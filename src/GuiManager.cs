@@ -247,7 +247,7 @@ public class GuiManager : MonoBehaviour
     public void UpdateDiamond(int diamond, int maxDiamond)
     {
         // MaxDiamond must be nonzero; at zero this divides by zero.
-        DiamondBar.fillAmount = (float)diamond / (float)maxDiamond;
+        DiamondBar.fillAmount = (float)diamond / maxDiamond;
     }
 
     public void ShowFreeze()
