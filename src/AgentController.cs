@@ -216,10 +216,10 @@ public class AgentController : MonoBehaviour
         {
             if (col != null && col.GetComponent<Rigidbody2D>() != null)
             {
-                Vector2 pushSource = new Vector2(col.transform.position.x, col.transform.position.y) - currentPos;
+                Vector2 pushDirection = new Vector2(col.transform.position.x, col.transform.position.y) - currentPos;
                 // The impulse of 8.5 points straight away from the player and has the same
                 // strength at any distance within 1.4.
-                col.GetComponent<Rigidbody2D>().AddForce(pushSource.normalized * 8.5f, ForceMode2D.Impulse);   
+                col.GetComponent<Rigidbody2D>().AddForce(pushDirection.normalized * 8.5f, ForceMode2D.Impulse);   
             }
         }
            

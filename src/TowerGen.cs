@@ -136,7 +136,7 @@ public class TowerGen : MonoBehaviour
 
     void GenerateTower ( int towerSize, int holeSize )
     {
-        Vector3 prevFloorPos = mCurrentFloor;
+        Vector3 rightPiecePos = mCurrentFloor;
         int originalHoleSize = holeSize;
 
         for (int i = 0; i < towerSize; i++)
@@ -188,12 +188,12 @@ public class TowerGen : MonoBehaviour
             }
 
             // Moves the anchor past the left piece and the gap, to where the right piece starts.
-            prevFloorPos += new Vector3(mTileWidth * (leftSize + holeSize), 0, 0);
+            rightPiecePos += new Vector3(mTileWidth * (leftSize + holeSize), 0, 0);
 
             //create second half floor
             if (rightSize > 0)
             {
-                Instantiate(mFloorMap[rightSize], prevFloorPos + new Vector3(mHalfTileWidth * rightSize, 0, 0), Quaternion.identity);
+                Instantiate(mFloorMap[rightSize], rightPiecePos + new Vector3(mHalfTileWidth * rightSize, 0, 0), Quaternion.identity);
             }
 
             //create and set trap position
@@ -204,7 +204,7 @@ public class TowerGen : MonoBehaviour
             mCurrentFloor += (Vector3.down * 1.02f);
 
             // Resets the right-piece anchor to the start of the next floor.
-            prevFloorPos = mCurrentFloor;
+            rightPiecePos = mCurrentFloor;
 
             mTotalGenerated++;
         }
